@@ -1,0 +1,61 @@
+/*
+ * Slides a UI panel down by one unit per frame until its bottom offset reaches checkPos, waits 1.5
+ * seconds, then slides it back up to an offset of 86 and deactivates the object. The static active
+ * flag is shared by every instance and is set only in Start.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Notification : MonoBehaviour {
+    private float speed = -1;
+    int i;
+    private float checkPos;
+    RectTransform rec;
+    public static bool active;
+    bool end;
+
+    void Start()
+    {
+        end = false;
+        active = true;
+        rec = gameObject.GetComponent<RectTransform>();
+    }
+
+    void Update()
+    {
+        if (rec.offsetMin.y > checkPos && active)
+        {
+            rec.offsetMin = rec.offsetMin + new Vector2(rec.offsetMin.x, speed);
+            rec.offsetMax = rec.offsetMax + new Vector2(rec.offsetMax.x, speed);
+        }
+        else
+        {
+            active = false;
+            // The i guard schedules NotifEnd only once, and i is reset to 0 when the panel hides.
+            if (i < 1)
+            {
+                Invoke("NotifEnd", 1.5f);
+                i++;
+            }
+            if (end)
+            {
+                if (rec.offsetMin.y < 86)
+                {
+                    rec.offsetMin = rec.offsetMin + new Vector2(rec.offsetMin.x, -speed);
+                    rec.offsetMax = rec.offsetMax + new Vector2(rec.offsetMax.x, -speed);
+                }
+                else 
+                {
+                    gameObject.SetActive(false);
+                    end = false;
+                    i = 0;
+                }
+            }
+        }
+    }
+
+    void NotifEnd()
+    {
+        end = true;
+    }
+}
