@@ -103,6 +103,7 @@ public class DetectClicksSecondV : MonoBehaviour
                         {
                             Player.dieSt.gameObject.transform.GetChild(2).GetComponent<ParticleSystem>().Play();
                         }
+                        if (!Player.dieSt.ochkistop)
                         if (Player.dieSt.x == true)
                         {
                             ScorePlus.ScorePlus(2);

@@ -5,7 +5,7 @@
  * BossVF.bvf.Back receives it when it arrives or leaves a boundary collider.
  */
 using UnityEngine;
-using GameTools;
+using static GameTools;
 
 public class MobFire : MonoBehaviour {
 
@@ -64,7 +64,7 @@ public class MobFire : MonoBehaviour {
 
                 // When myApproximation(0,1) holds for x, the target gets a second tenfold push
                 // that follows the same sign rules.
-                if (x.myApproximation(0,1))
+                if (GameT.myApproximation(x, 0, 1))
                 {
                     if (odinakznak)
                     {
@@ -79,7 +79,7 @@ public class MobFire : MonoBehaviour {
                         y = y * 10;
                     }
                 }
-                if (y.myApproximation(0,1) && odinakznak)
+                if (GameT.myApproximation(y, 0, 1) && odinakznak)
                 {
                     x = x * 10;
                     y = y * 10;

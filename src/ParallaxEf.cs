@@ -4,7 +4,7 @@
  * named top_peshera (1), and deactivates the layer when it leaves DieBottom.
  */
 using UnityEngine;
-using GameTools;
+using static GameTools;
 
 public class ParallaxEf : MonoBehaviour {
 

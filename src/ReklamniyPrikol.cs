@@ -58,10 +58,12 @@ public class ReklamniyPrikol : MonoBehaviour
         }
         else if(id == 1)
         {
+            MoneyID = 0;
             adId = SmallMoney;
         }
         else if(id == 2)
         {
+            MoneyID = 1;
             adId = MnogoMoney;
         }
         AdRequest request = new AdRequest.Builder().Build();
