@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static string loading;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static List<Vector2> clicks = new List<Vector2>(), touches = new List<Vector2>();
-        static List<Action> later = new List<Action>();
+        static List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
         static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         static int frame;
 
@@ -75,7 +75,7 @@ namespace UnityEngine
         /// </summary>
         public static void Later(Action action)
         {
-            later.Add(action);
+            later.Add(new KeyValuePair<int, Action>(frame, action));
         }
 
         /// <summary>
@@ -147,9 +147,9 @@ namespace UnityEngine
                     Call(b, call.Value);
                 }
             }
-            List<Action> answers = later;
-            later = new List<Action>();
-            answers.ForEach(a => a());
+            List<KeyValuePair<int, Action>> answers = later.Where(a => a.Key < frame).ToList();
+            later.RemoveAll(answers.Contains);
+            answers.ForEach(a => a.Value());
             scripts.ForEach(b => { if (Live(b) && b.enabled && b.started) Call(b, "LateUpdate"); });
 
             Physics();
