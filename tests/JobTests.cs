@@ -87,7 +87,7 @@ public class JobTests
         Assert.Contains(Children(Gt.ShtukiBuffer), t => t.gameObject.tag == "Die");
         sp.sc = 16;
         Host.Frames(2);
-        Assert.NotNull(BossVF.bvf);
+        Assert.Contains(Host.Objects, o => o.GetComponent<BossVF>() != null && o.activeInHierarchy);
         sp.sc = 36;
         Host.Frames(2);
         Assert.Equal(1, PlayerPrefs.GetInt("LastGame"));
@@ -97,7 +97,9 @@ public class JobTests
         Host.Frames(5);
         Assert.False(sp.Bg2[0].activeSelf);
         Assert.Equal(-1, sp.bgIndex);
+        sp.sc = 51;
         Do("wait 0.2");
+        Assert.True(sp.Bg2[1].GetComponent<SpriteRenderer>().color.r < 1);
         sp.sc = 151;
         Host.Frames(4);
         Assert.Equal(2, PlayerPrefs.GetInt("LastGame"));
@@ -136,6 +138,7 @@ public class JobTests
         Assert.True(p.shield && p.revers && p.ochkistop && p.rain && p.x);
         Assert.Equal(new[] { "shield", "revers", "ochkistop", "rain", "x" }, Children(Gt.BonusPanel.transform).Select(t => t.name));
         Do("wait 1");
+        Assert.True(Children(Gt.ShtukiBuffer).Count(t => t.name == "Coin") >= 2);
         Image bar = Find("x").GetComponent<Image>();
         Assert.True(bar.fillAmount < 0.95f);
         Drop(Spawn.sp.BonusPrefs[4]);
@@ -191,6 +194,7 @@ public class JobTests
         Assert.Equal(1, Gt.r);
         Assert.False(Player.dieSt.die || Gt.DiePanel.activeSelf || Gt.Wait.activeSelf);
         Assert.True(Gt.Clicks[0].activeSelf);
+        Assert.Equal(0, Gt.ShtukiBuffer.childCount);
         int seconds = Spawn.sp.sc;
         Do("left", "left");
         Assert.Equal("2", Gt.Score.text);
@@ -286,6 +290,8 @@ public class JobTests
         Do("right", "wait 1");
         Assert.Equal("The cooler Johnny", Find("Notification text").GetComponent<Text>().text);
         Assert.True(panel.offsetMin.y < 86);
+        Do("wait 4");
+        Assert.False(panel.gameObject.activeSelf);
     }
 
     [Fact]

@@ -166,7 +166,6 @@ public class RuleTests
         Do("left", "left");
         Spawn.sp.sc = 6;
         Do("wait 2.2", "press Continue", "wait 0.5");
-        Assert.Equal(0, Gt.ShtukiBuffer.childCount);
         Do("left", "left");
         Assert.Contains(Children(Gt.ShtukiBuffer), t => t.gameObject.tag == "Die");
         Assert.Contains(Children(Gt.ShtukiBuffer), t => t.gameObject.tag == "Coin");

@@ -59,7 +59,6 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
@@ -70,13 +69,13 @@ namespace UnityEngine
         public float gravityScale = 1;
 
         /// <summary>
-        /// An impulse changes the velocity of a Dynamic body of mass 1; other bodies take no force.
+        /// An impulse adds to the velocity of a Dynamic body of mass 1; other bodies take no force.
         /// </summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (bodyType == RigidbodyType2D.Dynamic)
             {
-                velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
+                velocity += force;
             }
         }
     }

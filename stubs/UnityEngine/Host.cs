@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<GameObject> destroying = new List<GameObject>();

@@ -39,8 +39,7 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            GameObject clone = new GameObject(original, parent);
-            return clone;
+            return new GameObject(original, parent);
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
