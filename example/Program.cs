@@ -10,6 +10,7 @@ using UnityEngine.UI;
 
 public static class Play
 {
+    const int Width = 1080, Height = 1920;
     static bool touch;
 
     /// <summary>
@@ -18,6 +19,7 @@ public static class Play
     public static void Start(bool touchInput, params string[] prefs)
     {
         Host.Reset();
+        Host.Screen(Width, Height);
         touch = touchInput;
         foreach (string[] pair in prefs.Select(p => p.Split('=', 2)))
         {
@@ -45,7 +47,7 @@ public static class Play
         {
             case "left":
             case "right":
-                Vector2 point = new Vector2(words[0] == "left" ? 270 : 810, 960);
+                Vector2 point = new Vector2(words[0] == "left" ? Width / 4 : Width * 3 / 4, Height / 2);
                 if (touch)
                 {
                     Host.Touch(point);

@@ -162,6 +162,7 @@ public class JobTests
         Assert.Equal(1, PlayerPrefs.GetInt("Die"));
         Assert.False(Gt.isStart || p.x);
         Assert.Equal("death", p.GetComponent<AudioSource>().clip.name);
+        Assert.True(p.GetComponent<Animation>().isPlaying && p.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(1, PlayerPrefs.GetInt("BestScore"));
         Assert.Equal("#StriveUpSc 1", Gt.Hashtag.text);
         Assert.True(Gt.DiePanel.activeSelf);

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        internal static int pixelWidth = 1080, pixelHeight = 1920;
+        internal static int pixelWidth, pixelHeight;
         public float orthographicSize = 5;
 
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);

@@ -116,10 +116,9 @@ namespace UnityEngine
             Time.deltaTime = FrameTime;
             Input.touches = touches.Select(p => new Touch { phase = TouchPhase.Began, position = p }).ToList();
             touches.Clear();
-            Camera camera = Camera.main;
             foreach (Vector2 click in clicks)
             {
-                Vector2 point = camera.ScreenToWorldPoint(click);
+                Vector2 point = Camera.main.ScreenToWorldPoint(click);
                 Colliders().Where(c => c.Holds(point)).ToList().ForEach(c => Send(c.gameObject, "OnMouseDown"));
             }
             clicks.Clear();
