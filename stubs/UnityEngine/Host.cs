@@ -180,13 +180,14 @@ namespace UnityEngine
                 }
             }
             List<BoxCollider2D> colliders = Colliders();
+            HashSet<BoxCollider2D> bodies = colliders.Where(c => c.GetComponent<Rigidbody2D>() != null).ToHashSet();
             contacts.RemoveWhere(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2));
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     BoxCollider2D a = colliders[i], b = colliders[j];
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)
+                    if (!bodies.Contains(a) && !bodies.Contains(b))
                     {
                         continue;
                     }
