@@ -5,6 +5,7 @@
  */
 using System;
 using System.Linq;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,14 +15,16 @@ public static class Play
     static bool touch;
 
     /// <summary>
-    /// Clears the engine, saves the pairs (a whole number as an int) and loads SampleScene.
+    /// Clears the engine, saves the Key=Value pairs among the arguments (a whole number as an int),
+    /// turns the ads offline with --offline, and loads SampleScene.
     /// </summary>
-    public static void Start(bool touchInput, params string[] prefs)
+    public static void Start(bool touchInput, params string[] args)
     {
         Host.Reset();
         Host.Screen(Width, Height);
         touch = touchInput;
-        foreach (string[] pair in prefs.Select(p => p.Split('=', 2)))
+        MobileAds.Offline = args.Contains("--offline");
+        foreach (string[] pair in args.Where(a => a.Contains('=')).Select(p => p.Split('=', 2)))
         {
             if (int.TryParse(pair[1], out int number))
             {
@@ -89,7 +92,7 @@ public static class Play
 
     public static void Main(string[] args)
     {
-        Start(args.Contains("--touch"), args.Where(a => a.Contains('=')).ToArray());
+        Start(args.Contains("--touch"), args);
         Console.WriteLine(Screen());
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -3,7 +3,7 @@
  * (started, ready for taps, score, continued), the scene's shared UI and sound, and the helpers the
  * scripts call: score, UI switches, notifications, sound and music crossfades, bonus bars, the
  * shield, tap zones and the continue after death. Awake gives first-launch values to the saved
- * unlocks and upgrades that the scripts compare.
+ * unlocks and upgrades that the scripts compare, and shows the saved coins in the shop.
  */
 using System.Collections;
 using UnityEngine;
@@ -50,6 +50,7 @@ public class GameTools : MonoBehaviour
         {
             PlayerPrefs.SetInt("Debuffs Reduction", 1);
         }
+        ShopP.transform.GetChild(3).GetComponent<Text>().text = PlayerPrefs.GetInt("Coins").ToString();
     }
 
     public void ScorePlus(int n)

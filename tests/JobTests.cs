@@ -209,6 +209,7 @@ public class JobTests
         Play.Start(false, "Coins=10", "Shield=2");
         Do("press Shop");
         Assert.False(Gt.Clicks[0].activeSelf);
+        Assert.Equal("10", Find("Shop coins").GetComponent<Text>().text);
         Assert.Equal("You have: 2", Find("Shield count").GetComponent<Text>().text);
         Assert.Equal("0/3", Find("Small money count").GetComponent<Text>().text);
         Do("press Watch Small money", "wait 0.5");
@@ -225,13 +226,15 @@ public class JobTests
     [Fact]
     public void AnAdThatFailsToLoadSaysWhyInWait()
     {
-        Play.Start(false);
-        ReklamniyPrikol.reklama.ShowReward(3);
-        Host.Frames(2);
-        Assert.Contains("empty", Find("Wait message").GetComponent<Text>().text);
+        Play.Start(false, "--offline");
+        Do("left", "left", "wait 2.2", "press Continue", "wait 0.3");
+        Assert.Contains("No connection", Find("Wait message").GetComponent<Text>().text);
         Do("press Close");
         Assert.False(Gt.Wait.activeSelf);
         Assert.True(Gt.Clicks[0].activeSelf);
+        GameTools before = Gt;
+        Do("left", "wait 0.1");
+        Assert.NotSame(before, Gt);
     }
 
     [Fact]

@@ -106,11 +106,12 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData(3, true)]
-    [InlineData(4, false)]
-    public void EveryFourthDeathOnTouchShowsAnInterstitialFirst(int deaths, bool ad)
+    [InlineData(3, true, "")]
+    [InlineData(4, false, "")]
+    [InlineData(3, false, "--offline")]
+    public void EveryFourthDeathOnTouchShowsAnInterstitialFirst(int deaths, bool ad, string offline)
     {
-        Play.Start(true, "Die=" + deaths);
+        Play.Start(true, "Die=" + deaths, offline);
         Do("left", "left", "wait 2.2");
         GameTools before = Gt;
         Do("left");

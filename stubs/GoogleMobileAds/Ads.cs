@@ -1,8 +1,8 @@
 /*
  * Stand-in for the mobile ad service's plug-in (not the real service): no ad is fetched or shown.
  * Every answer comes on a later frame of the engine stand-in, as the plug-in hands its events to
- * the main thread. A load for an ad unit id succeeds, one for an empty id fails; Show plays the
- * loaded ad as watched to the end and closed.
+ * the main thread. A load succeeds, or fails with no connection while the host has set
+ * MobileAds.Offline; Show plays the loaded ad as watched to the end and closed.
  */
 using System;
 using UnityEngine;
@@ -11,6 +11,11 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
+        /// <summary>
+        /// The host's switch, not the plug-in's: while it is on, every load fails as with no connection.
+        /// </summary>
+        public static bool Offline;
+
         public static void Initialize(string appId)
         {
         }
@@ -55,10 +60,10 @@ namespace GoogleMobileAds.Api
         {
             Host.Later(() =>
             {
-                loaded = adUnitId != "";
+                loaded = !MobileAds.Offline;
                 if (!loaded)
                 {
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad to show: the ad unit id is empty." });
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No connection: the ad could not be loaded." });
                 }
             });
         }
