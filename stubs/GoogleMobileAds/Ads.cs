@@ -56,7 +56,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        protected void Load(string adUnitId)
+        protected void Load()
         {
             Host.Later(() =>
             {
@@ -97,16 +97,13 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : AdBase
     {
-        readonly string adUnitId;
-
         public InterstitialAd(string adUnitId)
         {
-            this.adUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
         {
-            Load(adUnitId);
+            Load();
         }
 
         public void Destroy()
@@ -121,7 +118,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Load(adUnitId);
+            Load();
         }
 
         protected override void Watched()
