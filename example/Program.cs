@@ -16,13 +16,13 @@ public static class Play
 
     /// <summary>
     /// Clears the engine, saves the Key=Value pairs among the arguments (a whole number as an int),
-    /// turns the ads offline with --offline, and loads SampleScene.
+    /// plays with touch input with --touch and the ads offline with --offline, and loads SampleScene.
     /// </summary>
-    public static void Start(bool touchInput, params string[] args)
+    public static void Start(params string[] args)
     {
         Host.Reset();
         Host.Screen(Width, Height);
-        touch = touchInput;
+        touch = args.Contains("--touch");
         MobileAds.Offline = args.Contains("--offline");
         foreach (string[] pair in args.Where(a => a.Contains('=')).Select(p => p.Split('=', 2)))
         {
@@ -92,7 +92,7 @@ public static class Play
 
     public static void Main(string[] args)
     {
-        Start(args.Contains("--touch"), args);
+        Start(args);
         Console.WriteLine(Screen());
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -12,7 +12,7 @@ public class JobTests
     [Fact]
     public void LaunchShowsTheSavedStageAndUnlocksClunky()
     {
-        Play.Start(false, "LastGame=1", "Die=20");
+        Play.Start("LastGame=1", "Die=20");
         Assert.Equal(-12.78f, Spawn.sp.BgCollection.transform.position.y, 3);
         Assert.True(Spawn.sp.Bg2[1].activeSelf);
         Assert.True(Gt.foni[1].isPlaying);
@@ -26,7 +26,7 @@ public class JobTests
     [Fact]
     public void FirstTapStartsTheRunAndScrollsBackToTheCave()
     {
-        Play.Start(false, "LastGame=1", "SelPers=Dundee", "Shield=2", "Headstart=1");
+        Play.Start("LastGame=1", "SelPers=Dundee", "Shield=2", "Headstart=1");
         Do("left");
         Assert.True(Gt.isStart);
         Assert.False(Gt.Menu.activeSelf);
@@ -46,7 +46,7 @@ public class JobTests
     [Fact]
     public void MouseTapsFlapTurnAndScore()
     {
-        Play.Start(false, "PRotation=1");
+        Play.Start("PRotation=1");
         Do("left", "left");
         Assert.False(Gt.BonusUsePanel.activeSelf);
         Assert.Equal(RigidbodyType2D.Dynamic, Player.dieSt.rb.bodyType);
@@ -63,7 +63,7 @@ public class JobTests
     [Fact]
     public void TouchesFlapAndScoreButNotUnderOchkistop()
     {
-        Play.Start(true);
+        Play.Start("--touch");
         Do("left", "left");
         Assert.Equal(-3, Player.dieSt.rb.velocity.x);
         Do("right");
@@ -77,7 +77,7 @@ public class JobTests
     [Fact]
     public void TheRunGoesThroughItsStages()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         Spawn sp = Spawn.sp;
         Assert.Equal("Coin", Gt.ShtukiBuffer.GetChild(0).gameObject.tag);
@@ -109,7 +109,7 @@ public class JobTests
     [Fact]
     public void ACoinIsCountedAndShown()
     {
-        Play.Start(false, "Coins=4");
+        Play.Start("Coins=4");
         Do("left", "left");
         GameObject coin = Gt.ShtukiBuffer.GetChild(0).gameObject;
         coin.transform.position = Player.dieSt.transform.position;
@@ -127,7 +127,7 @@ public class JobTests
     [Fact]
     public void BonusesStartTheirEffectsAndBars()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         foreach (GameObject bonus in Spawn.sp.BonusPrefs)
         {
@@ -152,7 +152,7 @@ public class JobTests
     [Fact]
     public void DeathStopsTheRunAndShowsTheDiePanel()
     {
-        Play.Start(false, "BestScore=0");
+        Play.Start("BestScore=0");
         Do("left", "left");
         Drop(Spawn.sp.BonusPrefs[4]);
         Do("wait 2.2");
@@ -172,7 +172,7 @@ public class JobTests
     [Fact]
     public void ATapAfterDeathLoadsTheSceneAgain()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left", "wait 1.6");
         GameTools before = Gt;
         Do("left");
@@ -187,7 +187,7 @@ public class JobTests
     [Fact]
     public void ContinueRevivesThePlayerAndResumesTheRun()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left", "wait 2.2", "press Continue");
         Assert.True(Gt.Wait.activeSelf);
         Assert.False(Gt.Clicks[0].activeSelf);
@@ -206,7 +206,7 @@ public class JobTests
     [Fact]
     public void ShopAdsCountAndPayAtAdsCout()
     {
-        Play.Start(false, "Coins=10", "Shield=2");
+        Play.Start("Coins=10", "Shield=2");
         Do("press Shop");
         Assert.False(Gt.Clicks[0].activeSelf);
         Assert.Equal("10", Find("Shop coins").GetComponent<Text>().text);
@@ -226,7 +226,7 @@ public class JobTests
     [Fact]
     public void AnAdThatFailsToLoadSaysWhyInWait()
     {
-        Play.Start(false, "--offline");
+        Play.Start("--offline");
         Do("left", "left", "wait 2.2", "press Continue", "wait 0.3");
         Assert.Contains("No connection", Find("Wait message").GetComponent<Text>().text);
         Do("press Close");
@@ -240,7 +240,7 @@ public class JobTests
     [Fact]
     public void TheBossFliesInFiresAndLeaves()
     {
-        Play.Start(false);
+        Play.Start();
         UnityEngine.Object.Instantiate(Spawn.sp.demon);
         Do("wait 3");
         BossVF boss = BossVF.bvf;
@@ -256,7 +256,7 @@ public class JobTests
     [Fact]
     public void AShotKillsThePlayerAndSendsTheBossAway()
     {
-        Play.Start(false);
+        Play.Start();
         UnityEngine.Object.Instantiate(Spawn.sp.demon);
         Do("wait 3");
         Find("Fireball").transform.position = Player.dieSt.transform.position + new Vector3(0.1f, 0, 0);
@@ -268,7 +268,7 @@ public class JobTests
     [Fact]
     public void TheSharkCrossesFacingItsWay()
     {
-        Play.Start(false, "SelPers=Dundee");
+        Play.Start("SelPers=Dundee");
         Spawn.sp.SharkPos = 1;
         GameObject shark = Drop(Spawn.sp.OkeanLov[0]);
         shark.transform.position = new Vector3(-4.65f, Player.dieSt.transform.position.y, -4.4f);
@@ -283,7 +283,7 @@ public class JobTests
     [Fact]
     public void NotificationsSlideDownAndBackAndShowAgain()
     {
-        Play.Start(false, "Die=20");
+        Play.Start("Die=20");
         RectTransform panel = (RectTransform)Gt.NotificationPanel.transform;
         Do("wait 2");
         Assert.True(panel.offsetMin.y <= 0);
@@ -301,7 +301,7 @@ public class JobTests
     [Fact]
     public void OneMusicObjectStaysAcrossLoads()
     {
-        Play.Start(false);
+        Play.Start();
         GameObject music = Find("Music");
         Do("left", "left", "wait 2.6", "left", "wait 0.1");
         Assert.Same(music, GameObject.FindGameObjectsWithTag("Audio").Single());
@@ -311,7 +311,7 @@ public class JobTests
     [Fact]
     public void SceneryMoves()
     {
-        Play.Start(false);
+        Play.Start();
         Assert.Equal(2.8125f, Find("DieTop").transform.position.x, 3);
         Vector3 cloud = Find("Cloud").transform.position;
         Vector3 layer = Find("top_peshera (1)").transform.position;
@@ -344,7 +344,7 @@ public class JobTests
     [Fact]
     public void AStoredShieldIsSpentFromTheBonusPanel()
     {
-        Play.Start(false, "Shield=2");
+        Play.Start("Shield=2");
         Do("left", "press Shield");
         Assert.Equal(1, PlayerPrefs.GetInt("Shield"));
         Assert.True(Player.dieSt.shield);

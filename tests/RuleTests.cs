@@ -12,7 +12,7 @@ public class RuleTests
     [Fact]
     public void ScoringDoublesBlocksMirrorsAndUnlocksOnce()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         Player p = Player.dieSt;
         p.x = true;
@@ -40,7 +40,7 @@ public class RuleTests
     [Fact]
     public void BarsDrainAtTheirRatesAndEndTheirEffects()
     {
-        Play.Start(false);
+        Play.Start();
         Player p = Player.dieSt;
         p.revers = p.x = true;
         Gt.BonusP("rain");
@@ -61,7 +61,7 @@ public class RuleTests
     [Fact]
     public void TheCoolerJohnnyIgnoresShieldRainAndX()
     {
-        Play.Start(false, "SelPers=The cooler Johnny");
+        Play.Start("SelPers=The cooler Johnny");
         Do("left", "left");
         Drop(Spawn.sp.BonusPrefs[0]);
         Drop(Spawn.sp.BonusPrefs[3]);
@@ -76,7 +76,7 @@ public class RuleTests
     [Fact]
     public void AShieldBouncesOffEachWallAndEnds()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         Player p = Player.dieSt;
         foreach ((string wall, float x, float y) in new[] { ("DiePanelL", 3f, 8f), ("DiePanelR", -3f, 8f), ("DieTop", 0f, -4f), ("DieBottom", 0f, 8f) })
@@ -96,7 +96,7 @@ public class RuleTests
     [Fact]
     public void NoNewBestKeepsTheBestAndNoContinueAfterAContinue()
     {
-        Play.Start(false, "BestScore=10");
+        Play.Start("BestScore=10");
         Do("left", "left", "wait 2.2");
         Assert.Equal(10, PlayerPrefs.GetInt("BestScore"));
         Assert.False(Gt.DiePanel.transform.GetChild(0).gameObject.activeSelf);
@@ -111,7 +111,7 @@ public class RuleTests
     [InlineData(3, false, "--offline")]
     public void EveryFourthDeathOnTouchShowsAnInterstitialFirst(int deaths, bool ad, string offline)
     {
-        Play.Start(true, "Die=" + deaths, offline);
+        Play.Start("--touch", "Die=" + deaths, offline);
         Do("left", "left", "wait 2.2");
         GameTools before = Gt;
         Do("left");
@@ -125,7 +125,7 @@ public class RuleTests
     public void AShopAdItemOpensAgainADayLater()
     {
         DateTime d = DateTime.Now.AddDays(-1);
-        Play.Start(false, "Small money=7", "Big money=7", $"Small moneym={d.Year}:{d.Month}:{d.Day}:{d.Hour}:{d.Minute}:{d.Second}", "Big moneym=" + DateTime.Now.ToString("yyyy:M:d:H:m:s"));
+        Play.Start("Small money=7", "Big money=7", $"Small moneym={d.Year}:{d.Month}:{d.Day}:{d.Hour}:{d.Minute}:{d.Second}", "Big moneym=" + DateTime.Now.ToString("yyyy:M:d:H:m:s"));
         Do("press Shop");
         Assert.Equal("0/3", Find("Small money count").GetComponent<Text>().text);
         Assert.True(Find("Watch Small money").GetComponent<Button>().interactable);
@@ -136,12 +136,12 @@ public class RuleTests
     [Fact]
     public void AnUpgradeCostsByLevelUpToMax()
     {
-        Play.Start(false, "Debuffs Reduction=3");
+        Play.Start("Debuffs Reduction=3");
         Do("press Shop");
         Assert.Equal("600", Find("Debuffs Reduction price").GetComponent<Text>().text);
         Assert.True(Find("Level 3").activeSelf);
         Assert.False(Find("Level 4", true).activeSelf);
-        Play.Start(false, "Debuffs Reduction=7");
+        Play.Start("Debuffs Reduction=7");
         Do("press Shop");
         Assert.Equal("max", Find("Debuffs Reduction price").GetComponent<Text>().text);
         Assert.False(Find("Buy Debuffs Reduction").GetComponent<Button>().interactable);
@@ -151,7 +151,7 @@ public class RuleTests
     [Fact]
     public void StagesComeInOrderAndResumeAfterAContinue()
     {
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         Spawn.sp.sc = 200;
         Host.Frames(1);
@@ -163,7 +163,7 @@ public class RuleTests
         Host.Frames(1);
         Assert.Equal(1, PlayerPrefs.GetInt("LastGame"));
 
-        Play.Start(false);
+        Play.Start();
         Do("left", "left");
         Spawn.sp.sc = 6;
         Do("wait 2.2", "press Continue", "wait 0.5");
@@ -180,7 +180,7 @@ public class RuleTests
     [InlineData(0.05f, 0.05f, -5, -5)]
     public void AShotAimsByTheSignsOfThePlayersPlace(float x, float y, float targetX, float targetY)
     {
-        Play.Start(false);
+        Play.Start();
         Gt.isStart = true;
         Player.dieSt.transform.position = new Vector3(x, y, -4.42f);
         UnityEngine.Object.Instantiate(Spawn.sp.demon);
@@ -201,11 +201,11 @@ public class RuleTests
     [Fact]
     public void FirstLaunchValuesAreSetOnceAndSavedOnesKept()
     {
-        Play.Start(false);
+        Play.Start();
         Assert.Equal("close", PlayerPrefs.GetString("Clunky"));
         Assert.Equal("close", PlayerPrefs.GetString("The cooler Johnny"));
         Assert.Equal(1, PlayerPrefs.GetInt("Debuffs Reduction"));
-        Play.Start(false, "Clunky=open", "Debuffs Reduction=4");
+        Play.Start("Clunky=open", "Debuffs Reduction=4");
         Assert.Equal("open", PlayerPrefs.GetString("Clunky"));
         Assert.Equal(4, PlayerPrefs.GetInt("Debuffs Reduction"));
     }
