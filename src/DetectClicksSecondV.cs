@@ -19,7 +19,7 @@ public class DetectClicksSecondV : MonoBehaviour
                 Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
                 RaycastHit2D hit = Physics2D.Raycast(wp, Vector2.zero);
 
-                if (hit.collider.name == "DetectClicksLeft" || (hit.collider.name == "DetectClicksRight"))
+                if (hit.collider != null && (hit.collider.name == "DetectClicksLeft" || (hit.collider.name == "DetectClicksRight")))
                 {
 
                     if (ScorePlus.isStart == false && ScorePlus.ready && Player.dieSt.die == false)

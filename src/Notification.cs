@@ -25,8 +25,8 @@ public class Notification : MonoBehaviour {
     {
         if (rec.offsetMin.y > checkPos && active)
         {
-            rec.offsetMin = rec.offsetMin + new Vector2(rec.offsetMin.x, speed);
-            rec.offsetMax = rec.offsetMax + new Vector2(rec.offsetMax.x, speed);
+            rec.offsetMin = rec.offsetMin + new Vector2(0, speed);
+            rec.offsetMax = rec.offsetMax + new Vector2(0, speed);
         }
         else
         {
@@ -41,8 +41,8 @@ public class Notification : MonoBehaviour {
             {
                 if (rec.offsetMin.y < 86)
                 {
-                    rec.offsetMin = rec.offsetMin + new Vector2(rec.offsetMin.x, -speed);
-                    rec.offsetMax = rec.offsetMax + new Vector2(rec.offsetMax.x, -speed);
+                    rec.offsetMin = rec.offsetMin + new Vector2(0, -speed);
+                    rec.offsetMax = rec.offsetMax + new Vector2(0, -speed);
                 }
                 else 
                 {

@@ -21,7 +21,7 @@ public class ShadowEf : MonoBehaviour
 		shadowRenderer.sprite = spriteRenderer.sprite;
 		shadowRenderer.material = Material;
 		shadowRenderer.sortingLayerName = spriteRenderer.sortingLayerName;
-		shadowRenderer.sortingOrder = 0;
+		shadowRenderer.sortingOrder = spriteRenderer.sortingOrder - 1;
 	}
 
 	void LateUpdate()

@@ -37,7 +37,8 @@ public class Spawn : MonoBehaviour
     public int sc;
     /// <summary>
     /// i is the stage reached: each Update branch needs its exact value and increments it, so each
-    /// branch runs once. kk counts music fades during the return scroll.
+    /// branch runs once. kk marks the music fades done during the return scroll: 1 after
+    /// the sky to ocean fade, 2 after the ocean to cave one.
     /// </summary>
     int i ,kk;
     /// <summary>
@@ -226,7 +227,7 @@ public class Spawn : MonoBehaviour
                         if (kk == 0 || kk == 1)
                         {
                             GameTools.GameT.PerehodAudio(GameTools.GameT.foni[1], GameTools.GameT.foni[0], 0.1f);
-                            kk = kk + 1;
+                            kk = 2;
                         }
                     }
                 }

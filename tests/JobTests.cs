@@ -285,10 +285,13 @@ public class JobTests
     {
         Play.Start("Die=20");
         RectTransform panel = (RectTransform)Gt.NotificationPanel.transform;
+        panel.offsetMin = new Vector2(20, panel.offsetMin.y);
         Do("wait 2");
         Assert.True(panel.offsetMin.y <= 0);
+        Assert.Equal(20, panel.offsetMin.x);
         Do("wait 3.5");
         Assert.False(panel.gameObject.activeSelf);
+        Assert.Equal(20, panel.offsetMin.x);
         Do("left", "left");
         Gt.scorefl = 699;
         Do("right", "wait 1");
