@@ -123,7 +123,7 @@ public class DetectClicksSecondV : MonoBehaviour
                     {
                         if((PlayerPrefs.GetInt("Die")) % 4 == 0 && GameTools.GameT.r != 1)
                         {
-                            ReklamniyPrikol.reklama.ShowBanner();
+                            ReklamniyPrikol.reklama.ShowInterstitial();
                         }
                         else
                         {

@@ -13,8 +13,8 @@ public class ReklamniyPrikol : MonoBehaviour
     private RewardBasedVideoAd rewardBasedVideo;
 
     private const string appId = "YOUR_ADMOB_APP_ID";
-    private const string GameBanner = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
-    private const string BannerTest = "ca-app-pub-3940256099942544/1033173712";
+    private const string GameInterstitial = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+    private const string InterstitialTest = "ca-app-pub-3940256099942544/1033173712";
 
     private const string ContinueAfterDeath = "YOUR_ADMOB_CONTINUE_REWARD_UNIT_ID";
     private const string ContinueAfterDeathTest = "ca-app-pub-3940256099942544/5224354917";
@@ -30,7 +30,7 @@ public class ReklamniyPrikol : MonoBehaviour
 
     public int MoneyID;
 
-    IEnumerator c;
+    IEnumerator showing;
 
     void Start()
     {
@@ -38,12 +38,12 @@ public class ReklamniyPrikol : MonoBehaviour
         reklama = GetComponent<ReklamniyPrikol>();
         MobileAds.Initialize(appId);
         rewardBasedVideo = RewardBasedVideoAd.Instance;
-        LoadBanner();
+        LoadInterstitial();
     }
 
-    public void LoadBanner()
+    public void LoadInterstitial()
     {
-        ad = new InterstitialAd(GameBanner);
+        ad = new InterstitialAd(GameInterstitial);
         AdRequest request = new AdRequest.Builder().Build();
         ad.LoadAd(request);
     }
@@ -70,7 +70,7 @@ public class ReklamniyPrikol : MonoBehaviour
         rewardBasedVideo.LoadAd(request, adId);
     }
 
-    public void ShowBanner()
+    public void ShowInterstitial()
     {
         if (ad.IsLoaded())
         {
@@ -97,8 +97,8 @@ public class ReklamniyPrikol : MonoBehaviour
         GameTools.GameT.ClickAc(false);
         GameTools.GameT.Wait.SetActive(true);
 
-        c = Show(rewardBasedVideo);
-        StartCoroutine(c);
+        showing = Show(rewardBasedVideo);
+        StartCoroutine(showing);
 
 
     }
@@ -111,8 +111,6 @@ public class ReklamniyPrikol : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        int amount = (int)args.Amount;
         if (MoneyID == -1)
         {
             GameTools.GameT.Reload();
@@ -154,7 +152,7 @@ public class ReklamniyPrikol : MonoBehaviour
         rewardBasedVideo.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
         rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
         rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
-        StopCoroutine(c);
+        StopCoroutine(showing);
         GameTools.GameT.Wait.transform.GetChild(0).transform.GetChild(0).gameObject.GetComponent<Text>().text = args.Message;
         GameTools.GameT.Wait.transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
     }
@@ -166,7 +164,7 @@ public class ReklamniyPrikol : MonoBehaviour
             if (ad.IsLoaded())
             {
                 ad.Show();
-                StopCoroutine(c);
+                StopCoroutine(showing);
             }
             yield return new WaitForSeconds(0.1f);
         }
