@@ -3,7 +3,7 @@ using UnityEngine;
 public class Shark : MonoBehaviour
 {
 	private Vector3 vec;
-	private float[] mas = { -5.87f, 5.87f};
+	private float[] targetX = { -5.87f, 5.87f};
 
 	void Start()
 	{
@@ -15,7 +15,7 @@ public class Shark : MonoBehaviour
 		{
 			transform.localRotation = Quaternion.Euler(0,180,0);
 		}
-		vec = new Vector3(mas[Spawn.sp.SharkPos], transform.position.y, transform.position.z);
+		vec = new Vector3(targetX[Spawn.sp.SharkPos], transform.position.y, transform.position.z);
 		Debug.Log(Spawn.sp.SharkPos);
     }
 

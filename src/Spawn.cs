@@ -36,21 +36,21 @@ public class Spawn : MonoBehaviour
     /// </summary>
     public int sc;
     /// <summary>
-    /// i is the stage reached: each Update branch needs its exact value and increments it, so each
-    /// branch runs once. kk marks the music fades done during the return scroll: 1 after
-    /// the sky to ocean fade, 2 after the ocean to cave one.
+    /// stage is the stage reached: each Update branch needs its exact value and increments it, so
+    /// each branch runs once. musicFades marks the music fades done during the return scroll: 1
+    /// after the sky to ocean fade, 2 after the ocean to cave one.
     /// </summary>
-    int i ,kk;
+    int stage, musicFades;
     /// <summary>
     /// Three pairs of x positions mirrored about the screen centre, inset 0.83, 1.88 and 1.58 from
     /// the camera half width; top-falling hazards pick one at random.
     /// </summary>
-    float[] mas;
+    float[] lanes;
     /// <summary>
     /// Two x positions beyond the sides, used by SkySpawn for hazards launched from the left or
     /// right.
     /// </summary>
-    float[] mas2;
+    float[] sides;
     int randIndex, randIndex2;
     /// <summary>
     /// Index of the background being left during a transition; -1 means none, and the downward
@@ -74,7 +74,8 @@ public class Spawn : MonoBehaviour
     /// </summary>
     Coroutine shipiki, skali, coins, coinsr, okean;
     /// <summary>
-    /// Which masx entry OkeanSpawn picked for its last shark: 0 spawns at x 4.65, 1 at x -4.65.
+    /// Which sharkTargetX entry OkeanSpawn picked for its last shark: 0 spawns at x 4.65, 1 at x
+    /// -4.65.
     /// </summary>
     public int SharkPos;
 
@@ -88,44 +89,44 @@ public class Spawn : MonoBehaviour
         animstart = true;
         bgIndex = -1;
         sp = GetComponent<Spawn>();
-        mas = new float[] {
+        lanes = new float[] {
             (-DiePanel.camh.camHalfWidth +0.83f), (DiePanel.camh.camHalfWidth -0.83f),
             (-DiePanel.camh.camHalfWidth +1.88f), (DiePanel.camh.camHalfWidth -1.88f),
             (-DiePanel.camh.camHalfWidth +1.58f), (DiePanel.camh.camHalfWidth -1.58f) };
-        mas2 = new float[]{ -6.48f, 6.48f };
+        sides = new float[]{ -6.48f, 6.48f };
         sc = 0;
         etap = 0;
     }
     void Update()
     {
-        // Each branch checks both a score threshold and the exact value of i, so stages are
+        // Each branch checks both a score threshold and the exact value of stage, so stages are
         // entered in order, at most one per frame. For example, after about six seconds ScoreIE
-        // brings sc to 6, which opens the second branch once i is 1.
-        if (i == 0 && ScorePlus.isStart && ScorePlus.comone)
+        // brings sc to 6, which opens the second branch once stage is 1.
+        if (stage == 0 && ScorePlus.isStart && ScorePlus.comone)
         {
             // A new run starts from the first background on the next launch.
             PlayerPrefs.SetInt("LastGame", 0);
             coins = StartCoroutine(CoinsSpawn());
             StartCoroutine(ScoreIE());
-            i++;
+            stage++;
             Debug.Log("First level");
         }
-        else if (sc > 5 && i == 1 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 5 && stage == 1 && ScorePlus.isStart && ScorePlus.comone)
         {
             spawntmin = 4f; spawntmax = 8f;
             StartCoroutine(BonusEl());
             skali = StartCoroutine(PesherniyeSpawn());
-            i++;
+            stage++;
             Debug.Log("Second level");
         }
-        else if (sc > 15 && i == 2 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 15 && stage == 2 && ScorePlus.isStart && ScorePlus.comone)
         {
             spawntmin = 4f; spawntmax = 6f;
             Instantiate(demon);
-            i++;
+            stage++;
             Debug.Log("Tretiy level");
         }
-        else if (sc > 35 && i == 3 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 35 && stage == 3 && ScorePlus.isStart && ScorePlus.comone)
         {
             // First transition: Bg2[1] is shown and saved as the start stage, and music fades from
             // foni[0] to foni[1]. The falling-hazard coroutine stops, and the next spawner starts
@@ -136,23 +137,23 @@ public class Spawn : MonoBehaviour
             Bg2[bgIndex + 1].transform.GetChild(3).gameObject.SetActive(true);
             GameTools.GameT.PerehodAudio(GameTools.GameT.foni[bgIndex], GameTools.GameT.foni[bgIndex + 1], 0.5f);
             StopCoroutine(skali);
-            i++;
+            stage++;
             Debug.Log("Chetvertiy level");
         }
-        else if (sc > 50 && i == 4 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 50 && stage == 4 && ScorePlus.isStart && ScorePlus.comone)
         {
             // Setting etap makes the tint branch at the end of Update darken Bg2[1].
             spawntmin = 3f; spawntmax = 5f;
             etap = 1;
-            i++;
+            stage++;
         }
-        else if (sc > 140 && i == 5 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 140 && stage == 5 && ScorePlus.isStart && ScorePlus.comone)
         {
             spawntmin = 2f; spawntmax = 4f;
             etap = 2;
-            i++;
+            stage++;
         }
-        else if (sc > 150 && i == 6 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 150 && stage == 6 && ScorePlus.isStart && ScorePlus.comone)
         {
             // Second transition: the tint stops, OkeanSpawn stops, Bg2[2] appears and music moves
             // from foni[1] to foni[2].
@@ -163,18 +164,18 @@ public class Spawn : MonoBehaviour
             Bg2[bgIndex + 1].SetActive(true);
             GameTools.GameT.PerehodAudio(GameTools.GameT.foni[bgIndex], GameTools.GameT.foni[bgIndex + 1], 0.5f);
             spawntmin = 1f; spawntmax = 2.5f;
-            i++;
+            stage++;
             Debug.Log("Pyatiy level");
         }
-        else if (sc > 290 && i == 7 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 290 && stage == 7 && ScorePlus.isStart && ScorePlus.comone)
         {
             spawntmin = 1f; spawntmax = 2f;
-            i++;
+            stage++;
             Debug.Log("Pyatiy level");
         }
-        else if (sc > 490 && i == 8 && ScorePlus.isStart && ScorePlus.comone)
+        else if (sc > 490 && stage == 8 && ScorePlus.isStart && ScorePlus.comone)
         {
-            i++;
+            stage++;
             Debug.Log("Pyatiy level");
         }
         // Each frame, Lerp toward a point 12 units below the current one moves by 12 times the
@@ -212,22 +213,22 @@ public class Spawn : MonoBehaviour
             {
                 BgCollection.transform.position = Vector3.Lerp(BgCollection.transform.position, new Vector3(0, 0.1f, 0), 1f * Time.deltaTime);
                 // Starting from y -25.56 (saved stage 2), entering the band above -25.56 fades
-                // foni[2] to foni[1] and sets kk to 1. Passing -12.78 then fades foni[1] to
+                // foni[2] to foni[1] and sets musicFades to 1. Passing -12.78 then fades foni[1] to
                 // foni[0]. Starting from -12.78 (stage 1), only the foni[1] to foni[0] branch
                 // applies.
-                if (BgCollection.transform.position.y > -25.56f && BgCollection.transform.position.y < -12.78f && kk == 0)
+                if (BgCollection.transform.position.y > -25.56f && BgCollection.transform.position.y < -12.78f && musicFades == 0)
                 {
                     GameTools.GameT.PerehodAudio(GameTools.GameT.foni[2], GameTools.GameT.foni[1], 0.1f);
-                    kk = kk + 1;
+                    musicFades = musicFades + 1;
                 }
                 else if (BgCollection.transform.position.y > -12.78f)
                 {
                     if (BgCollection.transform.position.y < 0f)
                     {
-                        if (kk == 0 || kk == 1)
+                        if (musicFades == 0 || musicFades == 1)
                         {
                             GameTools.GameT.PerehodAudio(GameTools.GameT.foni[1], GameTools.GameT.foni[0], 0.1f);
-                            kk = 2;
+                            musicFades = 2;
                         }
                     }
                 }
@@ -314,7 +315,7 @@ public class Spawn : MonoBehaviour
             if (sc > 5)
             {
                 StartCoroutine(BonusEl());
-                if (sc < 35 && i > 1)
+                if (sc < 35 && stage > 1)
                 {
                     skali = StartCoroutine(PesherniyeSpawn());
                 }
@@ -382,32 +383,32 @@ public class Spawn : MonoBehaviour
             int rand = UnityEngine.Random.Range(0, SkyLov.Length);
             GameObject p;
             // Index 2 launches from a side; every other index falls from the top at a lane from
-            // mas. Index 0 keeps its rotation, while the others are turned 90 degrees and play
+            // lanes. Index 0 keeps its rotation, while the others are turned 90 degrees and play
             // their AudioSource.
             if (rand != 2)
             {
-                randIndex = UnityEngine.Random.Range(0, mas.Length);
+                randIndex = UnityEngine.Random.Range(0, lanes.Length);
                 if (rand == 0)
-                    p = Instantiate(SkyLov[rand], new Vector3(mas[randIndex], 7, -4.4f), Quaternion.identity);
+                    p = Instantiate(SkyLov[rand], new Vector3(lanes[randIndex], 7, -4.4f), Quaternion.identity);
                 else
                 {
-                    p = Instantiate(SkyLov[rand], new Vector3(mas[randIndex], 7, -4.4f), Quaternion.Euler(new Vector3(0, 0, 90)));
+                    p = Instantiate(SkyLov[rand], new Vector3(lanes[randIndex], 7, -4.4f), Quaternion.Euler(new Vector3(0, 0, 90)));
                     GameTools.GameT.StartAudio(-1, p.GetComponent<AudioSource>());
                 }
             }
             else
             {
-                randIndex2 = UnityEngine.Random.Range(0, mas2.Length);
+                randIndex2 = UnityEngine.Random.Range(0, sides.Length);
                 // The tilt makes -transform.up point inward and down: -40 degrees at x 6.48 aims
                 // left and down, and 40 degrees at -6.48 aims right and down. The impulse of 7
                 // then pushes along that direction.
-                if (mas2[randIndex2] > 0f)
+                if (sides[randIndex2] > 0f)
                 {
-                    p = Instantiate(SkyLov[rand], new Vector3(mas2[randIndex2], UnityEngine.Random.Range(-1f, 7.51f), -4.4f), Quaternion.Euler(new Vector3(0, 0, -40)));
+                    p = Instantiate(SkyLov[rand], new Vector3(sides[randIndex2], UnityEngine.Random.Range(-1f, 7.51f), -4.4f), Quaternion.Euler(new Vector3(0, 0, -40)));
                 }
                 else
                 {
-                    p = Instantiate(SkyLov[rand], new Vector3(mas2[randIndex2], UnityEngine.Random.Range(-1f, 7.51f), -4.4f), Quaternion.Euler(new Vector3(0, 0, 40)));
+                    p = Instantiate(SkyLov[rand], new Vector3(sides[randIndex2], UnityEngine.Random.Range(-1f, 7.51f), -4.4f), Quaternion.Euler(new Vector3(0, 0, 40)));
                 }
                 p.GetComponent<Rigidbody2D>().AddForce(-p.transform.up * 7, ForceMode2D.Impulse);
             }
@@ -417,19 +418,19 @@ public class Spawn : MonoBehaviour
     }
     IEnumerator OkeanSpawn()
     {
-        float[] masx = { -5.87f, 5.87f };
+        float[] sharkTargetX = { -5.87f, 5.87f };
         float x = 4.65f;
         while (ScorePlus.isStart)
         {
-            randIndex = UnityEngine.Random.Range(0, mas.Length);
+            randIndex = UnityEngine.Random.Range(0, lanes.Length);
             int rand = UnityEngine.Random.Range(0, OkeanLov.Length);
             GameObject p;
             if (rand == 0)
             {
-                SharkPos = UnityEngine.Random.Range(0, masx.Length);
+                SharkPos = UnityEngine.Random.Range(0, sharkTargetX.Length);
                 // Picking the right-hand entry flips x to -4.65, and x is reset after the spawn so
                 // the flip never accumulates.
-                if (masx[SharkPos] > 0f)
+                if (sharkTargetX[SharkPos] > 0f)
                 {
                     x = -x;
                 }
@@ -437,7 +438,7 @@ public class Spawn : MonoBehaviour
                 x = 4.65f;
             }
             else
-                p = Instantiate(OkeanLov[rand], new Vector3(mas[randIndex], 7, -4.4f), Quaternion.identity);
+                p = Instantiate(OkeanLov[rand], new Vector3(lanes[randIndex], 7, -4.4f), Quaternion.identity);
             p.transform.SetParent(GameTools.GameT.ShtukiBuffer);
             Debug.Log("Океанские приколы");
             yield return new WaitForSeconds(UnityEngine.Random.Range(spawntmin , spawntmax));
@@ -447,9 +448,9 @@ public class Spawn : MonoBehaviour
     {
         while (ScorePlus.isStart)
         {
-            randIndex = UnityEngine.Random.Range(0, mas.Length);
+            randIndex = UnityEngine.Random.Range(0, lanes.Length);
             int rand = UnityEngine.Random.Range(0, PesheraLov.Length);
-            var p = Instantiate(PesheraLov[rand], new Vector3(mas[randIndex], 7, -4.4f), Quaternion.identity);
+            var p = Instantiate(PesheraLov[rand], new Vector3(lanes[randIndex], 7, -4.4f), Quaternion.identity);
             p.transform.SetParent(GameTools.GameT.ShtukiBuffer);
             // Each falling hazard plays its own AudioSource and shakes the camera with 0.7 and
             // 0.1.
