@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class DestroyScript : MonoBehaviour
 {
-    int i;
+    int exits;
     void Update()
     {
 
@@ -30,8 +30,8 @@ public class DestroyScript : MonoBehaviour
         }
         if(gameObject.name == "89" && collision.gameObject.name == "DiePanelL" && !Spawn.sp.bgsanim || collision.gameObject.name == "DiePanelR" && !Spawn.sp.bgsanim)
         {
-            i++;
-            if(i > 1)
+            exits++;
+            if(exits > 1)
             {
                 Destroy(gameObject);
             }

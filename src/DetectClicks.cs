@@ -14,7 +14,7 @@ public class DetectClicks : MonoBehaviour
     /// <summary>
     /// Counts RelSt calls, so RelSt runs at most once per instance.
     /// </summary>
-    int k;
+    int relStCalls;
     private void OnMouseDown()
     {
         // First tap, before the run starts: hides the menu UI, shows the bonus panel and stops
@@ -59,10 +59,10 @@ public class DetectClicks : MonoBehaviour
                 }
             }
             ScorePlus.BonusUsePanel.SetActive(false);
-            if (ScorePlus.r==1 && k == 0)
+            if (ScorePlus.r==1 && relStCalls == 0)
             {
             Spawn.sp.RelSt();
-            k++;
+            relStCalls++;
             }
             // The second tap hides the panel and sets comone, which also lets the clouds start
             // moving.

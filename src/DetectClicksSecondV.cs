@@ -6,7 +6,7 @@ public class DetectClicksSecondV : MonoBehaviour
 {
     public GameTools ScorePlus;
 
-    private int k = 0;
+    private int relStCalls = 0;
     int PRotation;
     // Update is called once per frame
     void Update()
@@ -58,10 +58,10 @@ public class DetectClicksSecondV : MonoBehaviour
                         }
                         ScorePlus.BonusUsePanel.SetActive(false);
 
-                        if (ScorePlus.r == 1 && k == 0)
+                        if (ScorePlus.r == 1 && relStCalls == 0)
                         {
                             Spawn.sp.RelSt();
-                            k++;
+                            relStCalls++;
                         }
                         ScorePlus.comone = true;
                         if (Player.dieSt.rb.bodyType != RigidbodyType2D.Dynamic)

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class Notification : MonoBehaviour {
     private float speed = -1;
-    int i;
+    int endInvokes;
     private float checkPos;
     RectTransform rec;
     public static bool active;
@@ -31,11 +31,12 @@ public class Notification : MonoBehaviour {
         else
         {
             active = false;
-            // The i guard schedules NotifEnd only once, and i is reset to 0 when the panel hides.
-            if (i < 1)
+            // The endInvokes guard schedules NotifEnd only once, and it is reset to 0 when the panel
+            // hides.
+            if (endInvokes < 1)
             {
                 Invoke("NotifEnd", 1.5f);
-                i++;
+                endInvokes++;
             }
             if (end)
             {
@@ -48,7 +49,7 @@ public class Notification : MonoBehaviour {
                 {
                     gameObject.SetActive(false);
                     end = false;
-                    i = 0;
+                    endInvokes = 0;
                 }
             }
         }

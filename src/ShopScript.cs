@@ -49,11 +49,11 @@ public class ShopScript : MonoBehaviour
             Cout = transform.GetChild(2).gameObject.GetComponent<Text>();
             if (PlayerPrefs.GetInt(Name.text) == 7)
             {
-                string[] log = PlayerPrefs.GetString(Name.text + "m").Split(':');
-                int[] mas = new int[6] { int.Parse(log[0]), int.Parse(log[1]), int.Parse(log[2]), int.Parse(log[3]), int.Parse(log[4]), int.Parse(log[5]) };
-                DateTime mg = new DateTime(mas[0], mas[1], mas[2]);
+                string[] stamp = PlayerPrefs.GetString(Name.text + "m").Split(':');
+                int[] parts = new int[6] { int.Parse(stamp[0]), int.Parse(stamp[1]), int.Parse(stamp[2]), int.Parse(stamp[3]), int.Parse(stamp[4]), int.Parse(stamp[5]) };
+                DateTime filledOn = new DateTime(parts[0], parts[1], parts[2]);
 
-                if ((DateTime.Now - mg).TotalHours >= 24)
+                if ((DateTime.Now - filledOn).TotalHours >= 24)
                 {
                     transform.GetChild(5).GetComponent<Button>().interactable = true;
                     PlayerPrefs.SetInt(Name.text, 0);
