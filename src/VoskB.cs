@@ -9,26 +9,26 @@ using UnityEngine.UI;
 
 public class VoskB : MonoBehaviour
 {
-    GameObject bChild;
+    GameObject bar;
     float fill;
 
    
     void Start()
     {
         fill = 1f;
-        bChild = this.transform.GetChild(0).gameObject;
+        bar = this.transform.GetChild(0).gameObject;
         StartCoroutine(fTime());
     }
 
     
     IEnumerator fTime()
     {
-        while(bChild.GetComponent<Image>().fillAmount!=0)
+        while(bar.GetComponent<Image>().fillAmount!=0)
         {
             fill = fill - 0.005f;
-            bChild.GetComponent<Image>().fillAmount = fill;
+            bar.GetComponent<Image>().fillAmount = fill;
 
-            if(bChild.GetComponent<Image>().fillAmount == 0f)
+            if(bar.GetComponent<Image>().fillAmount == 0f)
             {
                 this.gameObject.SetActive(false);
             }
